@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class Informacoes : MonoBehaviour
+{
+
+    // Use this for initialization
+	void Start ()
+    {
+		
+	}
+
+    public void CreditosHandler()
+    {
+
+        // The modal closes before the credits prefab is created.
+        transform.GetComponent<ModalManager>().Close();
+
+        Core.m.GetComponent<Manager>().CreatePrefab("Creditos");
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+public class MenuManager : MonoBehaviour {
+
+	void Start () {}
+
+	/// <summary>
+	/// CreatePrefab already plays "create", so this click plays two sounds.
+	/// </summary>
+	public void MenuHandler () {
+		Core.m.GetComponent<Manager>().CreatePrefab("Opcoes");
+		Manager.PlaySound("button");
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class SelecionaValores : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+
+	/// <summary>
+	/// Forwards a click to the property's button so it takes the selection.
+	/// </summary>
+	public void SeletionaPropriedade (Transform propriedade) {
+
+		propriedade.GetComponent<ButtonsManager>().SelectProperty ();
+	}
+
+}
