@@ -101,8 +101,7 @@ public class Propriedades {
     /// </summary>
     public bool CheckFill () {
         if (selecionado.ToUpper() == VELOCIDADE) {
-            // && binds tighter than ||, so a non-zero initial position alone is enough here.
-            return posicaoInicial != 0 || posicaoFinal != 0 && tempoFinal != 0;
+            return (posicaoInicial != 0 || posicaoFinal != 0) && tempoFinal != 0;
         }
         else if (selecionado.ToUpper() == POSICAOINICIAL) {
             return velocidade != 0 && posicaoFinal != 0 && tempoFinal != 0;
