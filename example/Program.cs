@@ -35,7 +35,12 @@ public static class Programa {
 				}
 				return;
 			case "wait":
-				Host.Wait(float.Parse(resto));
+				float segundos;
+				if (float.TryParse(resto, out segundos)) {
+					Host.Wait(segundos);
+				} else {
+					Console.WriteLine("Não é um número: " + resto);
+				}
 				return;
 			case "click":
 			case "type":
@@ -47,8 +52,8 @@ public static class Programa {
 					Host.Click(alvo);
 				} else if (comando == "type" && alvo.GetComponent<InputField>()) {
 					Host.Type(alvo, args.Length > 1 ? args[1] : string.Empty);
-				} else if (comando == "drag" && alvo.GetComponent<Slider>()) {
-					Host.Drag(alvo, float.Parse(args[1]));
+				} else if (comando == "drag" && alvo.GetComponent<Slider>() && args.Length > 1 && float.TryParse(args[1], out float valor)) {
+					Host.Drag(alvo, valor);
 				} else {
 					Console.WriteLine("Não é um campo para " + comando + ": " + args[0]);
 				}

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         public static void Destroy(Object o) { if (o) Engine.pendingDestroy.Add(o); }
         public static void DontDestroyOnLoad(Object o) { Engine.GameObjectOf(o).transform.root.gameObject.persistent = true; }
