@@ -32,7 +32,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        internal static void Wake(GameObject changed)
+        internal static void Wake()
         {
             if (building) return;
             foreach (var b in behaviours.ToList())
@@ -121,7 +121,7 @@ namespace UnityEngine
                 copy.transform.parentTransform = parent;
                 parent.children.Add(copy.transform);
             }
-            Wake(copy);
+            Wake();
             return (T)map[original];
         }
 
@@ -187,7 +187,6 @@ namespace UnityEngine
     /// </summary>
     public static class Host
     {
-        public static readonly List<Exception> Exceptions = new List<Exception>();
 
         public static IEnumerable<GameObject> Roots { get { return Engine.roots.Where(g => !g.destroyed).ToList(); } }
 
@@ -246,7 +245,6 @@ namespace UnityEngine
         {
             Engine.Clear();
             SceneManagement.SceneManager.Clear();
-            Exceptions.Clear();
             EventSystem.current.currentSelectedGameObject = null;
         }
     }

@@ -48,7 +48,7 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
-            if (value) Engine.Wake(this);
+            if (value) Engine.Wake();
         }
 
         internal Component Add(Type t)
@@ -63,7 +63,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             var c = (T)Add(typeof(T));
-            Engine.Wake(this);
+            Engine.Wake();
             return c;
         }
 
@@ -169,7 +169,7 @@ namespace UnityEngine
             parentTransform = p;
             if (p != null) p.children.Add(this);
             else Engine.roots.Add(gameObject);
-            Engine.Wake(gameObject);
+            Engine.Wake();
         }
 
         public Transform Find(string path)

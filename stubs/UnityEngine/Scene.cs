@@ -35,7 +35,7 @@ namespace UnityEngine.SceneManagement
             Engine.building = true;
             try { scenes[index].build(); }
             finally { Engine.building = false; }
-            Engine.Wake(null);
+            Engine.Wake();
         }
 
         internal static void Clear()

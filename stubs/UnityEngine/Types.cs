@@ -51,7 +51,6 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogException(Exception e)
         {
-            Host.Exceptions.Add(e);
             Console.WriteLine(e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim());
         }
     }
