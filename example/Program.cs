@@ -69,15 +69,17 @@ public static class Programa {
 		if (t.localPosition.x != 0 || t.localPosition.y != 0) {
 			linha += " @(" + t.localPosition.x + ", " + t.localPosition.y + ")";
 		}
-		if (t.GetComponent<RectTransform>().sizeDelta.x != 0) {
-			linha += " size" + t.GetComponent<RectTransform>().sizeDelta;
+		Vector2 tamanho = t.GetComponent<RectTransform>().sizeDelta;
+		if (tamanho.x != 0) {
+			linha += " size" + tamanho;
 		}
 		Text texto = t.GetComponent<Text>();
 		if (texto && texto.text != string.Empty) {
 			linha += " \"" + texto.text + "\"";
 		}
-		if (t.GetComponent<InputField>()) {
-			linha += " [" + t.GetComponent<InputField>().text + "]";
+		InputField campo = t.GetComponent<InputField>();
+		if (campo) {
+			linha += " [" + campo.text + "]";
 		}
 		Slider slider = t.GetComponent<Slider>();
 		if (slider) {

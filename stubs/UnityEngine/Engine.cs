@@ -187,7 +187,6 @@ namespace UnityEngine
     /// </summary>
     public static class Host
     {
-
         public static IEnumerable<GameObject> Roots { get { return Engine.roots.Where(g => !g.destroyed).ToList(); } }
 
         public static void Frame() { Engine.Frame(); }
