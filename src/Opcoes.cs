@@ -53,7 +53,9 @@ public class Opcoes : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public void LimparHandler () {
 
+		string orientacao = Core.orientacao;
 		Core.simulacao.GetComponent<Simulacao>().LimpaTela();
+		Core.orientacao = orientacao;
 
 		Core.currentButton = 2;
 		Core.currentDica = 2;

@@ -126,6 +126,10 @@ public class ExecucaoTeste : Cena {
 		Assert.True(Existe("Dicas/Dica2"));
 
 		InsereMovel();
+		DaValores("Movel1", "PosicaoFinal", so: "10", v: "5", t: "4");
+		Clica("Simulacao/Play");
+		Host.Wait(6);
+		Assert.Equal("S = 30m", Texto("Resultado/Item_0/Propriedade"));
 		Clica("Menu");
 		Clica("Opcoes/Reiniciar");
 		Assert.False(Existe("Trajetoria"));
