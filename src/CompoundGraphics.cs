@@ -73,7 +73,7 @@ public class CompoundGraphics : MonoBehaviour {
 			  total = GetSoma(smaller, larger);
 		
 		verticalSize = vertical.GetComponent<RectTransform>().rect.height;
-		verticalScale = verticalSize / total;
+		verticalScale = total == 0f ? 0f : verticalSize / total;
 		float bottom = -(verticalSize / 2f), top = (verticalSize / 2f);
 		Vector3 v = horizontal.localPosition;
 		if (smaller >= 0f && larger >= 0f) {
@@ -243,7 +243,7 @@ public class CompoundGraphics : MonoBehaviour {
 				smaller = smaller > p2.Key ? p2.Key : smaller;
 			}
 		} else {
-			smaller = maior >= 0f ? range[0] : range[1];
+			smaller = range[0];
 		}
 		return smaller;
 	}

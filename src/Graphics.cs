@@ -129,8 +129,8 @@ public class Graphics : MonoBehaviour
 
         this.verticalSize = vertical.GetComponent<RectTransform>().rect.height;
 
-        // If both ends are zero, sum is zero and the scale becomes infinite.
-        this.verticalScale = verticalSize / sum;
+        // If both ends are zero, every value lies on the time axis.
+        this.verticalScale = sum == 0 ? 0 : verticalSize / sum;
 
 
         var defaultMin = -(this.verticalSize / (float)2);

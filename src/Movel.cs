@@ -55,7 +55,8 @@ public class Movel : MonoBehaviour
 
         this.D = Core.simulacaoClass.P;
 
-        this.propriedades = new Propriedades();
+        // A copy keeps the properties DuplicateMovel gave it.
+        if (!isCopy) this.propriedades = new Propriedades();
 
         this.GetComponent<Slider>().onValueChanged.AddListener(delegate (float val)
         {
@@ -634,9 +635,8 @@ public class Movel : MonoBehaviour
 
         if (Core.timeIsRunning && (InsideTime() || ti > coroutineCount))
         {
-            // Restarts through FillDictionaries by name, so the loop continues while the clock
-            // runs.
-            StartCoroutine("FillDictionaries", ti);
+            // Restarts itself by name, so the loop continues while the clock runs.
+            StartCoroutine("GetDicValues", ti);
         }
         else
         {

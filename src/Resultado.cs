@@ -66,6 +66,8 @@ public class Resultado : UnityEngine.MonoBehaviour {
             item.gameObject.SetActive (false);
         }	
 
+        general.gameObject.SetActive (false);
+
         gameObject.SetActive (false);
     }
 

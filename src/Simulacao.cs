@@ -259,7 +259,7 @@ public class Simulacao : UnityEngine.MonoBehaviour {
 	/// </summary>
 	private void CalculaProporcao(Movel m) {
 
-        float dIni = m.propriedades.PosicaoInicial == 0 ? m.propriedades.PosicaoInicial / Core.upp : m.propriedades.PosicaoInicial;
+        float dIni = m.propriedades.PosicaoInicial != 0 ? m.propriedades.PosicaoInicial / Core.upp : m.propriedades.PosicaoInicial;
 
         if (m.propriedades.PosicaoFinal == 0) {
 			Core.proporcao = dIni / UnityEngine.Application.targetFrameRate;

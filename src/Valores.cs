@@ -73,8 +73,15 @@ public class Valores : MonoBehaviour
             instrucao.gameObject.SetActive(false);
             PreencheValores();
         } else {
-            // An empty field counts as zero; any other text that float.Parse cannot read throws,
-            // and the object is not updated.
+            // An empty field counts as zero; any other text that is no number leaves the object as
+            // it was, and the form stays open.
+            foreach (Transform campo in new Transform[] { velocidade, posicaoInicial, posicaoFinal, tempoInicial, tempoFinal })
+            {
+                if (GetInput(campo).text != string.Empty && !float.TryParse(GetInput(campo).text, out float numero))
+                {
+                    return;
+                }
+            }
             p.Velocidade = (GetInput(velocidade).text == string.Empty) ? 0 : float.Parse(GetInput(velocidade).text);
             p.PosicaoInicial = (GetInput(posicaoInicial).text == string.Empty) ? 0 : float.Parse(GetInput(posicaoInicial).text);
             p.PosicaoFinal = (GetInput(posicaoFinal).text == string.Empty) ? 0 : float.Parse(GetInput(posicaoFinal).text);

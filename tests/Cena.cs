@@ -102,4 +102,17 @@ public abstract class Cena {
 		Clica("Simulacao/Play");
 		Host.Wait(6);
 	}
+
+	/// <summary>
+	/// The figure above and a second one with S 30, t 4 and the unknown v, run to their results.
+	/// </summary>
+	protected static void ExecutaDoisMoveis () {
+		MontaTrajetoria();
+		InsereMovel();
+		InsereMovel();
+		DaValores("Movel1", "PosicaoFinal", so: "10", v: "5", t: "4");
+		DaValores("Movel2", "Velocidade", s: "30", t: "4");
+		Clica("Simulacao/Play");
+		Host.Wait(6);
+	}
 }

@@ -80,13 +80,7 @@ public class ExecucaoTeste : Cena {
 
 	[Fact]
 	public void OGraficoGeralTemUmaLinhaPorMovel () {
-		MontaTrajetoria();
-		InsereMovel();
-		InsereMovel();
-		DaValores("Movel1", "PosicaoFinal", so: "10", v: "5", t: "4");
-		DaValores("Movel2", "Velocidade", s: "30", t: "4");
-		Clica("Simulacao/Play");
-		Host.Wait(6);
+		ExecutaDoisMoveis();
 
 		Assert.Equal("v = 7.5m/s", Texto("Resultado/Item_1/Propriedade"));
 		Clica("Resultado/Geral/Posicao");
@@ -95,6 +89,28 @@ public class ExecucaoTeste : Cena {
 		Assert.Equal(0, Vertices("Graficos/Container/Linhas/Linha3"));
 		Assert.True(Existe("Graficos/Legenda/Movel2"));
 		Assert.False(Existe("Graficos/Legenda/Movel3"));
+	}
+
+	[Theory]
+	[InlineData("10", "10", "20", "20")]
+	[InlineData("30", "10", "40", "10")]
+	public void OsGraficosDeVelocidadeCabemComMoveisParadosOuVoltando (string so1, string s1, string so2, string s2) {
+		MontaTrajetoria();
+		InsereMovel();
+		InsereMovel();
+		DaValores("Movel1", "Velocidade", so: so1, s: s1, t: "4");
+		DaValores("Movel2", "Velocidade", so: so2, s: s2, t: "4");
+		Clica("Simulacao/Play");
+		Host.Wait(6);
+
+		foreach (string botao in new[] { "Resultado/Item_0/Velocidade", "Resultado/Geral/Velocidade" }) {
+			Clica(botao);
+			Transform intersecoes = Acha("Graficos/Container/Intersections").transform;
+			foreach (Transform ponto in intersecoes) {
+				Assert.InRange(intersecoes.localPosition.y + ponto.localPosition.y, -150f, 150f);
+			}
+			Clica("Graficos/Fechar");
+		}
 	}
 
 	[Fact]
@@ -115,7 +131,8 @@ public class ExecucaoTeste : Cena {
 
 	[Fact]
 	public void LimparGuardaATrajetoriaEReiniciarVoltaAoComeco () {
-		ExecutaUmMovel();
+		ExecutaDoisMoveis();
+		Assert.True(Existe("Resultado/Geral"));
 		Clica("Menu");
 		Clica("Opcoes/Limpar");
 		Host.Frame();
@@ -130,6 +147,7 @@ public class ExecucaoTeste : Cena {
 		Clica("Simulacao/Play");
 		Host.Wait(6);
 		Assert.Equal("S = 30m", Texto("Resultado/Item_0/Propriedade"));
+		Assert.False(Existe("Resultado/Geral"));
 		Clica("Menu");
 		Clica("Opcoes/Reiniciar");
 		Assert.False(Existe("Trajetoria"));

@@ -142,7 +142,8 @@ public class SimulacaoTeste : Cena {
 		Assert.Equal("0", Acha("Valores/Valores/PosicaoFinal/InputField").GetComponent<InputField>().text);
 
 		Propriedades p = Acha(M + "Movel1").GetComponent<Movel>().propriedades;
-		Host.Type(Acha("Valores/Valores/PosicaoInicial/InputField"), "dez");
+		Host.Type(Acha("Valores/Valores/PosicaoInicial/InputField"), "10");
+		Host.Type(Acha("Valores/Valores/TempoFinal/InputField"), "quatro");
 		Clica("Valores/Confirmar");
 		Assert.True(Existe("Valores"));
 		Assert.Equal(0f, p.PosicaoInicial);
