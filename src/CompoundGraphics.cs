@@ -138,8 +138,8 @@ public class CompoundGraphics : MonoBehaviour {
 		verticalLabel.text = "S";
 		dicSize = GetLargeValueCount(true);
 		// Series with 10 or more entries keep every (count/5)-th entry plus the last. For example,
-		// 23 entries give div 4 and keep j 0,4,8,12,16,20,22. The count is taken from the longest
-		// series.
+		// 23 entries give div 4 and keep j 0,4,8,12,16,20,22. The step is taken from the longest
+		// series, the last entry from each series.
 		div = dicSize >= 10 ? (dicSize / 5) : 1;
 
 		for (int i = 0; i < propriedades.Count; i++) {
@@ -147,7 +147,7 @@ public class CompoundGraphics : MonoBehaviour {
 			pontosV = new List<Transform>();
 			int j = 0;
 			foreach (KeyValuePair<float, float> pair in propriedades[i].posicoes) {
-				if (j % div == 0 || j == dicSize - 1) {
+				if (j % div == 0 || j == propriedades[i].posicoes.Count - 1) {
 					print("i: " + i + " # valor: " + pair.Key);
 					pontosV.Add(CreatePoint(pair.Value, "vertical", "position"));
 					pontosH.Add(CreatePoint(pair.Key, "horizontal", "position"));
@@ -175,7 +175,7 @@ public class CompoundGraphics : MonoBehaviour {
 
 			int j = 0;
 			foreach (KeyValuePair<float, float> pair in propriedades[i].velocidades) {
-				if (j % div == 0 || j == dicSize - 1) {
+				if (j % div == 0 || j == propriedades[i].velocidades.Count - 1) {
 					// In this graph pontosH holds the value ticks and pontosV the time ticks.
 					// CreateIntersections swaps them back.
 					pontosH.Add(CreatePoint(pair.Value, "vertical", "velocity"));
