@@ -427,7 +427,7 @@ public class Movel : MonoBehaviour
         }
         else if (indefinida == "TEMPOFINAL")
         {
-            r = Core.tempo = CalculaTempoFinal();
+            r = CalculaTempoFinal();
         }
         else if (indefinida == "VELOCIDADE")
         {
@@ -552,7 +552,8 @@ public class Movel : MonoBehaviour
 
         propriedades.TempoFinal = t;
 
-        Core.tempo = propriedades.TempoFinal;
+        // The clock keeps the greatest final time, so it runs until every figure has arrived.
+        Core.tempo = Mathf.Max(Core.tempo, propriedades.TempoFinal);
 
         return (t);
     }

@@ -20,7 +20,9 @@ public class ExecucaoTeste : Cena {
 	public void PlayRodaORelogioEOsMoveis () {
 		MontaTrajetoria();
 		InsereMovel();
+		InsereMovel();
 		DaValores("Movel1", "PosicaoFinal", so: "10", v: "5", t: "4");
+		DaValores("Movel2", "TempoFinal", so: "20", v: "5", s: "30");
 		Clica("Simulacao/Play");
 
 		Assert.Equal("0:03", Texto("Relogio/Tempo"));
