@@ -181,10 +181,10 @@ public class Movel : MonoBehaviour
     private void UpdateMovel()
     {
 
-        // The shown distance is rounded and capped at PosicaoFinal.
+        // The shown distance is rounded and capped at PosicaoFinal, in the direction of motion.
         float value = Mathf.Round(CalculaPosicaoAtual());
 
-        value = value > propriedades.PosicaoFinal ? propriedades.PosicaoFinal : value;
+        value = (propriedades.Velocidade < 0 ? value < propriedades.PosicaoFinal : value > propriedades.PosicaoFinal) ? propriedades.PosicaoFinal : value;
 
         AtualizaDistancias(value.ToString());
 

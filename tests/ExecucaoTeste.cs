@@ -22,10 +22,11 @@ public class ExecucaoTeste : Cena {
 		InsereMovel();
 		InsereMovel();
 		DaValores("Movel1", "PosicaoFinal", so: "10", v: "5", t: "4");
-		DaValores("Movel2", "TempoFinal", so: "20", v: "5", s: "30");
+		DaValores("Movel2", "TempoFinal", so: "20", v: "-5", s: "10");
 		Clica("Simulacao/Play");
 
 		Assert.Equal("0:03", Texto("Relogio/Tempo"));
+		Assert.Equal("20m", Texto(M + "Movel2/Distancia/Label1"));
 		Assert.Equal("DogRun", Acha(M + "Movel1/Dog").GetComponent<Animator>().state);
 		Slider copia = Acha("Trajetoria/Linha/P/Movel1Copy").GetComponent<Slider>();
 		Assert.Equal(0.7f, copia.GetComponent<CanvasGroup>().alpha);
