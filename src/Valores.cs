@@ -77,7 +77,7 @@ public class Valores : MonoBehaviour
             // it was, and the form stays open.
             foreach (Transform campo in new Transform[] { velocidade, posicaoInicial, posicaoFinal, tempoInicial, tempoFinal })
             {
-                if (GetInput(campo).text != string.Empty && !float.TryParse(GetInput(campo).text, out float numero))
+                if (GetInput(campo).text != string.Empty && !float.TryParse(GetInput(campo).text, out _))
                 {
                     return;
                 }
