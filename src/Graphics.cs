@@ -133,19 +133,19 @@ public class Graphics : MonoBehaviour
         this.verticalScale = sum == 0 ? 0 : verticalSize / sum;
 
 
-        var defaultMin = -(this.verticalSize / (float)2);
-        var defaultMax = this.verticalSize / (float)2;
+        var defaultMin = -(this.verticalSize / 2f);
+        var defaultMax = this.verticalSize / 2f;
 
         Vector3 position = this.horizontal.localPosition;
 
         // All values non-negative: the time axis sits at the bottom, raised 12 units.
         if (first >= 0 && last >= 0)
         {
-            position.y = -(this.verticalSize / (float)2) + (float)12;
+            position.y = -(this.verticalSize / 2f) + 12f;
         }
         else if (first < 0 && last < 0)
         {
-            position.y = (this.verticalSize / (float)2) + (float)12;
+            position.y = (this.verticalSize / 2f) + 12f;
         }
         else if (first < 0)
         {
@@ -173,19 +173,19 @@ public class Graphics : MonoBehaviour
 
         this.horizontalScale = horizontalSize / sum;
 
-        var defaultMin = -(this.horizontalSize / (float)2);
-        var defaultMax = this.horizontalSize / (float)2;
+        var defaultMin = -(this.horizontalSize / 2f);
+        var defaultMax = this.horizontalSize / 2f;
 
         Vector3 position = vertical.localPosition;
 
         // All times positive puts the value axis at the left edge; all negative at the right edge.
         if (first > 0 && last > 0)
         {
-            position.x = -(this.horizontalSize / (float)2);
+            position.x = -(this.horizontalSize / 2f);
         }
         else if (first < 0 && last < 0)
         {
-            position.x = this.horizontalSize / (float)2;
+            position.x = this.horizontalSize / 2f;
         }
         else if (first <= 0)
         {
@@ -286,7 +286,7 @@ public class Graphics : MonoBehaviour
         {
             position.x = vertical.localPosition.x;
             // Vertical offsets are measured from the value axis plus 12.5 units.
-            position.y = vertical.localPosition.y + (float)12.5 + verticalScale * value;
+            position.y = vertical.localPosition.y + 12.5f + verticalScale * value;
         }
 
         c.localPosition = position;

@@ -109,30 +109,30 @@ public class Movel : MonoBehaviour
         {
             if (propriedades.PosicaoInicial >= 0)
             {
-                domainValue = (float)(currentDistance / Core.upp) + GetOrigemValue();
+                domainValue = (currentDistance / Core.upp) + GetOrigemValue();
             }
             else if (Core.upp < 0)
             {
-                domainValue = (float)(currentDistance / -Core.upp) + GetOrigemValue();
+                domainValue = (currentDistance / -Core.upp) + GetOrigemValue();
             }
             else
             {
-                domainValue = (float)(currentDistance / Core.upp) + GetOrigemValue();
+                domainValue = (currentDistance / Core.upp) + GetOrigemValue();
             }
         }
         else
         {
             if (propriedades.PosicaoInicial >= 0)
             {
-                domainValue = (float)(currentDistance / -Core.upp) + GetOrigemValue();
+                domainValue = (currentDistance / -Core.upp) + GetOrigemValue();
             }
             else if (Core.upp < 0)
             {
-                domainValue = (float)(currentDistance / Core.upp) + GetOrigemValue();
+                domainValue = (currentDistance / Core.upp) + GetOrigemValue();
             }
             else
             {
-                domainValue = (float)(currentDistance / -Core.upp) + GetOrigemValue();
+                domainValue = (currentDistance / -Core.upp) + GetOrigemValue();
             }
         }
 
