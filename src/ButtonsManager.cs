@@ -24,7 +24,7 @@ public class ButtonsManager : MonoBehaviour {
 
 	private void ChangeView () {
 
-		Select(GetState() == "normal" ? true : false);
+		Select(GetState() == "normal");
 
 		Manager.PlaySound ("switcher");
 	}

@@ -147,12 +147,12 @@ public class Core {
 	}
 
 	public static string GetTUnit () {
-		// Returns "s" for every unit system.
-		return unidade == "MKS" ? "s" : "s";
+		// Every unit system measures time in seconds.
+		return "s";
 	}
 
 	public static string GetDUnit () {
 		// Returns "cm" for "cgs" and "m" for anything else, including "mks".
-		return unidade == "cgs" ? "cm" : unidade == "mks" ? "m" : "m";
+		return unidade == "cgs" ? "cm" : "m";
 	}
 }

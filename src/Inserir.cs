@@ -85,7 +85,7 @@ public class Inserir : MonoBehaviour
     public void Distancia()
     {
         // Sends the opposite of the current flag, without changing Core.showDistancias here.
-        Core.simulacao.GetComponent<Simulacao>().HabilitaDistancias(Core.showDistancias ? false : true);
+        Core.simulacao.GetComponent<Simulacao>().HabilitaDistancias(!Core.showDistancias);
         StartCoroutine("ClosePrefab", 0.1f);
     }
 

@@ -528,7 +528,7 @@ public class Movel : MonoBehaviour
 
         // Position counts back from the end by the remaining time, e.g. S 100, v 5, 4 s left gives
         // 80.
-        SA = (propriedades.PosicaoFinal - (v * movelTime)) + (propriedades.PosicaoInicial < 0 ? 0 : 0);
+        SA = (propriedades.PosicaoFinal - (v * movelTime));
 
         return SA;
     }
