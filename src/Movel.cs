@@ -353,7 +353,7 @@ public class Movel : MonoBehaviour
         // Figures after the first lose 25 units of bar width.
         int baseOffset = index == 0 ? 0 : 25;
 
-        this.distancia.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(GetLineWidth() * (totalDistance / 100) - baseOffset, 3);
+        this.distancia.GetComponent<RectTransform>().sizeDelta = new Vector2(GetLineWidth() * (totalDistance / 100) - baseOffset, 3);
 
     }
 

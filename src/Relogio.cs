@@ -54,8 +54,7 @@ public class Relogio : MonoBehaviour
     {
         // Casting truncates toward zero, so 125.7 shows "2:05" and a last-frame overshoot such as
         // -0.02 still shows "0:00".
-        string aux_s = string.Format("{0}:{1:00}", (int)value / 60, (int)value % 60);
-        label.text = aux_s;
+        label.text = string.Format("{0}:{1:00}", (int)value / 60, (int)value % 60);
         unidades.text = Core.GetTUnit();
     }
 }

@@ -352,21 +352,21 @@ public class Simulacao : UnityEngine.MonoBehaviour {
 		// The hint number decides where arrows point: the insert button for hints 1 and 3, both
 		// line ends for hint 2, otherwise the left end.
 		if (Core.currentDica == 1 || Core.currentDica == 3) {
-			UnityEngine.Transform o = transform.Find ("Inserir").transform;
+			UnityEngine.Transform o = transform.Find ("Inserir");
 			arrow1.localPosition = new UnityEngine.Vector3 (o.localPosition.x, o.localPosition.y);
 		} else if (Core.currentDica == 2) {
 			UnityEngine.Transform arrow2 = InstanciaArrow();
 			arrow2.SetParent (g.transform, false);
 
-			UnityEngine.Transform tl = linha.Find("Left").transform;
+			UnityEngine.Transform tl = linha.Find("Left");
 			arrow1.localPosition = new UnityEngine.Vector3 (tl.localPosition.x, tl.localPosition.y);
 
-			tl = linha.Find("Right").transform;
+			tl = linha.Find("Right");
 			arrow2.localPosition = new UnityEngine.Vector3 (tl.localPosition.x, tl.localPosition.y);
 
 			g.transform.localPosition = linha.localPosition;
 		} else {
-			UnityEngine.Transform origem = linha.Find ("Left").transform;
+			UnityEngine.Transform origem = linha.Find ("Left");
 
 			arrow1.localPosition = new UnityEngine.Vector3 (origem.localPosition.x, origem.localPosition.y);
 
@@ -399,7 +399,7 @@ public class Simulacao : UnityEngine.MonoBehaviour {
             // The name ends in the slot number, which later code reads back from the last
             // character.
             move.name = "Movel" + GetMovelIndex();
-			move.SetParent (linha.Find("M").transform, false);
+			move.SetParent (linha.Find("M"), false);
 
 			move.GetComponent<Movel>().HabilitaDistancia (Core.showDistancias);
 
@@ -518,11 +518,11 @@ public class Simulacao : UnityEngine.MonoBehaviour {
 	/// Clears objects, hides Play and the results, then resets the shared state in Core.
 	/// </summary>
 	public void LimpaTela () {
-		foreach (UnityEngine.Transform move in M.transform) {
+		foreach (UnityEngine.Transform move in M) {
 			Destroy (move.gameObject);
 		}
 
-		foreach (UnityEngine.Transform mPonto in P.transform) {
+		foreach (UnityEngine.Transform mPonto in P) {
 			Destroy (mPonto.gameObject);
 		}
 

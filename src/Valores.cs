@@ -47,7 +47,7 @@ public class Valores : MonoBehaviour
         p = movel.GetComponent<Movel>().propriedades;
 
         // Vamos, na interface, destacar a propriedade selecionada.
-        Transform t = selecionaveis.Find(p.selecionado != string.Empty ? p.selecionado : "PosicaoFinal").Find("Button").transform;
+        Transform t = selecionaveis.Find(p.selecionado != string.Empty ? p.selecionado : "PosicaoFinal").Find("Button");
         selecionaveis.GetComponent<SelecionaValores>().SeletionaPropriedade(t);
     }
 
