@@ -14,7 +14,7 @@ public class Abertura : MonoBehaviour {
 	}
 
 	public void InfoHandler () {
-		Core.m.GetComponent<Manager>().CreatePrefab("Informacoes");
+		Core.manager.GetComponent<Manager>().CreatePrefab("Informacoes");
 		Manager.PlaySound("button");
 	}
 }

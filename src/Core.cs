@@ -13,7 +13,7 @@ public class Core {
 	public static int moveisCount = 0;
 	public static bool showDistancias = true;
 	public static List<Transform> moveisList = new List<Transform>();
-	public static Transform m, simulacao, movelToRemove = null, movelToUPP;
+	public static Transform manager, simulacao, movelToRemove = null, movelToUPP;
 	public static float proporcao = 1f, slidersValue = 100f, tempo = 0f, tempoUP = 0f, tempoFinal = 0f, tempoInicial = 0f;
 	public static bool timeIsRunning = false;
 	public static float movelInc = 0.1f, upp = 0.1f;
@@ -140,7 +140,7 @@ public class Core {
 			str = "Seus valores não condizem com a montagem do cenário. Observe se a posição do móvel está de acordo com os valores informados.";
 		}
 
-		Transform n = m.GetComponent<Manager>().CreatePrefab("Alerta");
+		Transform n = manager.GetComponent<Manager>().CreatePrefab("Alerta");
 		n.GetComponent<ModalManager>().PrepareToClose(60f);
 		n.GetComponent<Alerta>().SetMessage(str);
 		Manager.PlaySound("error");

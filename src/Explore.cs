@@ -23,7 +23,7 @@ public class Explore : MonoBehaviour {
 			// verifica duplo click
 			if (cm.DoubleClick()) {
 
-				Transform valores = Core.m.GetComponent<Manager>().CreatePrefab("Valores");
+				Transform valores = Core.manager.GetComponent<Manager>().CreatePrefab("Valores");
 
 				valores.GetComponent<Valores>().Init(movel);
 

@@ -15,6 +15,6 @@ public class Informacoes : MonoBehaviour
         // The modal closes before the credits prefab is created.
         transform.GetComponent<ModalManager>().Close();
 
-        Core.m.GetComponent<Manager>().CreatePrefab("Creditos");
+        Core.manager.GetComponent<Manager>().CreatePrefab("Creditos");
     }
 }

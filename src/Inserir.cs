@@ -75,7 +75,7 @@ public class Inserir : MonoBehaviour
 
     public void Movel()
     {
-        Core.m.GetComponent<Manager>().CreatePrefab("SelecaoMovel");
+        Core.manager.GetComponent<Manager>().CreatePrefab("SelecaoMovel");
         StartCoroutine("ClosePrefab", 0f);
 
         Core.currentButton = 3;
@@ -91,7 +91,7 @@ public class Inserir : MonoBehaviour
 
     public void PontoFixo()
     {
-        Core.m.GetComponent<Manager>().CreatePrefab("SelecaoPonto");
+        Core.manager.GetComponent<Manager>().CreatePrefab("SelecaoPonto");
         StartCoroutine("ClosePrefab", 0f);
     }
 

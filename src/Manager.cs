@@ -4,8 +4,8 @@ public class Manager : MonoBehaviour {
 	public Transform alerta, creditos, dicas, informacoes, inserir, opcoes, confirmacao, confirmaRemocao, selecaoMovel, selecaoPonto, valores, audioManager;
 	
 	void Awake() {
-		// Set in Awake so that other scripts can reach it through Core.m in their Start.
-		Core.m = this.transform;
+		// Set in Awake so that other scripts can reach it through Core.manager in their Start.
+		Core.manager = this.transform;
 	}
 
 	void Start () {

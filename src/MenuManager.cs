@@ -7,7 +7,7 @@ public class MenuManager : MonoBehaviour {
 	/// CreatePrefab already plays "create", so this click plays two sounds.
 	/// </summary>
 	public void MenuHandler () {
-		Core.m.GetComponent<Manager>().CreatePrefab("Opcoes");
+		Core.manager.GetComponent<Manager>().CreatePrefab("Opcoes");
 		Manager.PlaySound("button");
 	}
 }

@@ -22,7 +22,7 @@ public class Movel : MonoBehaviour
     private float to;
     public Transform movelPrefab;
     public Transform movelContainer;
-    private Transform D;
+    private Transform copiasContainer;
     private float maxValue;
     [HideInInspector]
     public bool isCopy;
@@ -53,7 +53,7 @@ public class Movel : MonoBehaviour
         // The simulation object must be named "Simulacao".
         Core.simulacaoClass = GameObject.Find("Simulacao").GetComponent<Simulacao>();
 
-        this.D = Core.simulacaoClass.P;
+        this.copiasContainer = Core.simulacaoClass.P;
 
         // A copy keeps the properties DuplicateMovel gave it.
         if (!isCopy) this.propriedades = new Propriedades();
@@ -449,7 +449,7 @@ public class Movel : MonoBehaviour
         // The copy is a dimmed, non-interactive twin kept at the start position.
         var copy = Instantiate(this.transform);
 
-        copy.SetParent(this.D);
+        copy.SetParent(this.copiasContainer);
 
         copy.localPosition = this.transform.localPosition;
 

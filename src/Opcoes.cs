@@ -24,7 +24,7 @@ public class Opcoes : UnityEngine.MonoBehaviour {
 
 	public void InfoHandler () {
 
-		Core.m.GetComponent<Manager>().CreatePrefab ("Informacoes");
+		Core.manager.GetComponent<Manager>().CreatePrefab ("Informacoes");
 		GetComponent<ModalManager>().Close ();
 	}
 
@@ -34,7 +34,7 @@ public class Opcoes : UnityEngine.MonoBehaviour {
 	public void HomeHandler () {
 
 		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "abertura")
-			Core.m.GetComponent<Manager>().CreatePrefab ("Confirmacao");
+			Core.manager.GetComponent<Manager>().CreatePrefab ("Confirmacao");
 
 		GetComponent<ModalManager>().Close ();
 	}

@@ -42,7 +42,7 @@ public class Simulacao : UnityEngine.MonoBehaviour {
         Core.simulacao = transform;
 
         // start dica
-        dicas = Core.m.GetComponent<Manager>().CreatePrefab("Dicas");
+        dicas = Core.manager.GetComponent<Manager>().CreatePrefab("Dicas");
 
         dicas.GetComponent<Dicas>().UpdateDicas();
 
@@ -314,7 +314,7 @@ public class Simulacao : UnityEngine.MonoBehaviour {
 			return;
 		}      
 
-		UnityEngine.Transform newScreen = Core.m.GetComponent<Manager>().CreatePrefab("Inserir");
+		UnityEngine.Transform newScreen = Core.manager.GetComponent<Manager>().CreatePrefab("Inserir");
 		dicas.GetComponent<Dicas>().Hide();
 		newScreen.GetComponent<Inserir>().HabilitaButtons();
 

@@ -122,7 +122,7 @@ public class Valores : MonoBehaviour
         // Removal waits for confirmation: the object is stored in Core for the confirmation
         // prefab, and this modal closes.
         Core.movelToRemove = movel;
-        Core.m.GetComponent<Manager>().CreatePrefab("ConfirmaRemocao");
+        Core.manager.GetComponent<Manager>().CreatePrefab("ConfirmaRemocao");
         this.GetComponent<ModalManager>().Close();
     }
 
