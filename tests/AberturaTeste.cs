@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5: the opening scene, the menu and the sound.
+/// The opening scene, the menu and the sound.
 /// </summary>
 public class AberturaTeste : Cena {
 

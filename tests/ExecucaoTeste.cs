@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 14 to 19: the run, its results and charts, the alerts, restart and clear.
+/// The run, its results and charts, the alerts, restart and clear.
 /// </summary>
 public class ExecucaoTeste : Cena {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: Play's checks in their order, each unknown's formula and result text,
+/// The rules under the simulation: Play's checks in their order, each unknown's formula and result text,
 /// the double-click interval.
 /// </summary>
 public class RegrasTeste : Cena {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 13: laying out the simulation.
+/// Laying out the simulation.
 /// </summary>
 public class SimulacaoTeste : Cena {
 
