@@ -10,7 +10,7 @@ public class SelecionaValores : MonoBehaviour {
 	/// <summary>
 	/// Forwards a click to the property's button so it takes the selection.
 	/// </summary>
-	public void SeletionaPropriedade (Transform propriedade) {
+	public void SelecionaPropriedade (Transform propriedade) {
 
 		propriedade.GetComponent<ButtonsManager>().SelectProperty ();
 	}

@@ -48,7 +48,7 @@ public class Valores : MonoBehaviour
 
         // Vamos, na interface, destacar a propriedade selecionada.
         Transform t = selecionaveis.Find(p.selecionado != string.Empty ? p.selecionado : "PosicaoFinal").Find("Button");
-        selecionaveis.GetComponent<SelecionaValores>().SeletionaPropriedade(t);
+        selecionaveis.GetComponent<SelecionaValores>().SelecionaPropriedade(t);
     }
 
     /*
