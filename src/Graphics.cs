@@ -36,7 +36,7 @@ public class Graphics : MonoBehaviour
     private List<Transform> pontosV = new List<Transform>();
     private List<Transform> pontosH = new List<Transform>();
     private List<Vector3> pointsList = new List<Vector3>();
-    private string tipoGrafico = "posicoes";
+    private string tipoGrafico = POSICOES;
     private Propriedades propriedades;
 
     public const string POSICOES = "posicoes";
@@ -297,7 +297,7 @@ public class Graphics : MonoBehaviour
     /// <summary>
     /// Assumes pontosH and pontosV have the same length, one pair per sampled entry.
     /// </summary>
-    private void CreateIntersections(string type = "posicoes")
+    private void CreateIntersections(string type = POSICOES)
     {
 
         for (int i = 0; i < pontosH.Count; i++)

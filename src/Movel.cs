@@ -413,23 +413,23 @@ public class Movel : MonoBehaviour
         // returns 0.
         indefinida = GetPropriedadeQueFalta().ToUpper();
 
-        if (indefinida == "POSICAOINICIAL")
+        if (indefinida == Propriedades.POSICAOINICIAL)
         {
             r = CalculaPosicaoInicial();
         }
-        else if (indefinida == "POSICAOFINAL")
+        else if (indefinida == Propriedades.POSICAOFINAL)
         {
             r = CalculaPosicaoFinal();
         }
-        else if (indefinida == "TEMPOINICIAL")
+        else if (indefinida == Propriedades.TEMPOINICIAL)
         {
             r = CalculaTempoInicial();
         }
-        else if (indefinida == "TEMPOFINAL")
+        else if (indefinida == Propriedades.TEMPOFINAL)
         {
             r = CalculaTempoFinal();
         }
-        else if (indefinida == "VELOCIDADE")
+        else if (indefinida == Propriedades.VELOCIDADE)
         {
             r = CalculaVelocidade();
         }

@@ -116,7 +116,7 @@ public class Simulacao : UnityEngine.MonoBehaviour {
         UnityEngine.Transform g = UnityEngine.Object.Instantiate(graficosPrefab);
         g.name = "Graficos";
 
-		g.GetComponent<Graphics>().Inicializa(type == "pos" ? "posicoes" : "velocidade", p, tmp.name);
+		g.GetComponent<Graphics>().Inicializa(type == "pos" ? Graphics.POSICOES : Graphics.VELOCIDADE, p, tmp.name);
     }
 
 	/// <summary>
@@ -133,7 +133,7 @@ public class Simulacao : UnityEngine.MonoBehaviour {
             p.Add(M.GetChild(i).GetComponent<Movel>().propriedades);
 		}
 
-		g.GetComponent<CompoundGraphics>().Inicializa(type == "pos" ? "posicoes" : "velocidade", p);
+		g.GetComponent<CompoundGraphics>().Inicializa(type == "pos" ? CompoundGraphics.POSICOES : CompoundGraphics.VELOCIDADE, p);
     }
 
     public void CloseDetails() {
