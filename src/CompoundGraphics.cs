@@ -69,7 +69,7 @@ public class CompoundGraphics : MonoBehaviour {
 	/// </summary>
 	private void PosicioneHorizontalLine () {
 		float larger = GetLarger("value"),
-			  smaller = GetSmaller("value", larger),
+			  smaller = GetSmaller("value"),
 			  total = GetSoma(smaller, larger);
 		
 		verticalSize = vertical.GetComponent<RectTransform>().rect.height;
@@ -99,7 +99,7 @@ public class CompoundGraphics : MonoBehaviour {
 	/// </summary>
 	private void PosicioneVerticalLine () {
 		float larger = GetLarger("key"),
-			  smaller = GetSmaller("key", larger),
+			  smaller = GetSmaller("key"),
 			  total = GetSoma(smaller, larger);
 
 		horizontalSize = container.GetComponent<RectTransform>().rect.width;
@@ -233,7 +233,7 @@ public class CompoundGraphics : MonoBehaviour {
 		}
 	}
 
-	private float GetSmaller (string type, float maior) {
+	private float GetSmaller (string type) {
 		float smaller = 0f;
 		if (type == "key") {
 			foreach (Propriedades p in propriedades) {
